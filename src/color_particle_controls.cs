@@ -1,0 +1,1 @@
+using System.Collections;using UnityEngine;public class color_particle_controls : MonoBehaviour {void Start () {}    void Update () {}}

@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections; public class grid_edge_detection_controls : MonoBehaviour { private bool isVisible;    private camera_controls cameraControls; void Start () { cameraControls = GameObject.Find ("camera").GetComponent<camera_controls> (); } void OnBecameVisible () { if (!isVisible) {	 cameraControls.InformOfGridEdgeDetected ();    isVisible = true; } }}
