@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Gif.Components;
 
 /// <summary>
 /// Reads number keys 1-5 (top row or keypad) and Escape on the start menu. Each key has its own
