@@ -670,6 +670,14 @@ public class player_controls : MonoBehaviour
 		midgroundSection2Controls=GameObject.FindGameObjectWithTag("MgSection2").GetComponent<midground_parallax_controls>();
 		//space_rocks_controls
 		spaceRocksControls=GameObject.Find("space_rocks").GetComponent<space_rocks_controls>();
+
+
+
+		//GAMEPLAY EDIT MODE
+		if (isGameplayEditMode)
+		{
+			SetLevelEditMode();
+		}
 	}
 
 
