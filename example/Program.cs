@@ -96,6 +96,7 @@ public static class Program
 		}
 
 		List<string> sprites=new List<string>();
+		List<string> enemies=new List<string>();
 		List<string> lights=new List<string>();
 		List<string> music=new List<string>();
 		List<string> particles=new List<string>();
@@ -109,7 +110,11 @@ public static class Program
 			SpriteRenderer sprite=go.GetComponent<SpriteRenderer>();
 			if (sprite!=null && sprite.enabled && cam!=null && EngineHost.InView(cam, go.transform.position))
 			{
-				sprites.Add(go.name+(sprite.sprite!=null ? "/"+sprite.sprite.name : "")+(sprite.color.a<1f ? string.Format(CultureInfo.InvariantCulture, " (alpha {0:F2})", sprite.color.a) : ""));
+				sprites.Add(go.name+(sprite.sprite!=null ? "/"+sprite.sprite.name : "")+(sprite.flipX ? " (flipX)" : "")+(sprite.color.a<1f ? string.Format(CultureInfo.InvariantCulture, " (alpha {0:F2})", sprite.color.a) : ""));
+				if (go.name.StartsWith("enemy_"))
+				{
+					enemies.Add(string.Format(CultureInfo.InvariantCulture, "{0} ({1:F2}, {2:F2})", go.name, go.transform.position.x, go.transform.position.y));
+				}
 			}
 			Light light=go.GetComponent<Light>();
 			if (light!=null && light.enabled)
@@ -128,6 +133,7 @@ public static class Program
 			}
 		}
 		Line(view, "sprites", Counted(sprites));
+		Line(view, "enemies", enemies);
 		Line(view, "lights", lights);
 		Line(view, "music", music);
 		Line(view, "particles", Counted(particles));

@@ -2224,7 +2224,7 @@ public class player_controls : MonoBehaviour
 		// back to the correct net total.
 		score+=(pointsToAdd-numOfPtsToApplyIncrementFx);
 
-		for (x=0;x<numOfPtsToApplyIncrementFx;x++)
+		for (int x=0;x<numOfPtsToApplyIncrementFx;x++)
 		{
 			yield return new WaitForSeconds(pointsDelay);
 			score+=pt;
