@@ -896,9 +896,10 @@ public class player_controls : MonoBehaviour
 				//see if we have activity in rapidKill scoring
 				if (rapidKillCount!=cachedRapidKillCount)
 				{
+					//each new kill restarts the wait for the next one
+					timeSinceLastRapidKill=zero;
 					if (!trackingRapidKills)
 					{
-						timeSinceLastRapidKill=zero;
 						trackingRapidKills=true;
 					}
 

@@ -273,7 +273,7 @@ public class JobTests
 		Assert.False(Game.Find("enemy_beat_cop").GetComponent<SpriteRenderer>().enabled);
 		Assert.False(Game.Find("enemy_slider").GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(350, Game.Player.comboPoints);
-		Assert.Equal(Game.Player.score + "pts", Game.Text("gameplay_score_text"));
+		Assert.Equal("6990pts", Game.Text("gameplay_score_text"));
 	}
 
 	[Fact]
