@@ -142,7 +142,6 @@ namespace UnityEngine
 
 	public enum RigidbodyConstraints2D
 	{
-		None = 0,
 		FreezePositionY = 4
 	}
 
