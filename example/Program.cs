@@ -111,10 +111,10 @@ public static class Program
 			if (sprite!=null && sprite.enabled && cam!=null && EngineHost.InView(cam, go.transform.position))
 			{
 				sprites.Add(go.name+(sprite.sprite!=null ? "/"+sprite.sprite.name : "")+(sprite.flipX ? " (flipX)" : "")+(sprite.color.a<1f ? string.Format(CultureInfo.InvariantCulture, " (alpha {0:F2})", sprite.color.a) : ""));
-				if (go.name.StartsWith("enemy_"))
-				{
-					enemies.Add(string.Format(CultureInfo.InvariantCulture, "{0} ({1:F2}, {2:F2})", go.name, go.transform.position.x, go.transform.position.y));
-				}
+			}
+			if (go.name.StartsWith("enemy_") && sprite!=null && sprite.enabled)
+			{
+				enemies.Add(string.Format(CultureInfo.InvariantCulture, "{0} ({1:F2}, {2:F2}){3}", go.name, go.transform.position.x, go.transform.position.y, cam!=null && EngineHost.InView(cam, go.transform.position) ? "" : " unseen"));
 			}
 			Light light=go.GetComponent<Light>();
 			if (light!=null && light.enabled)
