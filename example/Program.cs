@@ -26,6 +26,11 @@ public static class Program
 				firstScene=arg;
 			}
 		}
+		if (!new[] {"start", "intro", "outro"}.Concat(Enumerable.Range(1, 21).Select(n => n.ToString(CultureInfo.InvariantCulture))).Contains(firstScene))
+		{
+			Console.Error.WriteLine("usage: dotnet run --project example [-- SCENE [--edit]], with SCENE one of start, intro, 1 to 21, outro");
+			return 2;
+		}
 		EngineHost.Begin(Scenes.Build, firstScene);
 
 		string line;
