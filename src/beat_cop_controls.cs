@@ -104,7 +104,7 @@ public class beat_cop_controls : MonoBehaviour
     bool isFacingRight;
     /// <summary>
     /// Set once the enemy leaves the screen; it only starts the deactivation countdown and is
-    /// cleared only by Recycle.
+    /// cleared when the enemy is seen again or by Recycle.
     /// </summary>
     bool isInvisible = false;
     float deactivationTimer;
@@ -525,10 +525,8 @@ public class beat_cop_controls : MonoBehaviour
                                 {
                                     enemyCurrentXPos = beatCop.position.x;
                                     unitsTraveledInCurrentDirection = Mathf.Round((enemyStartXPos - enemyCurrentXPos) * hundred) / hundred;
-                                    // The x offset is still measured from spawn, so moving back
-                                    // left until the offset reaches unitsToMoveLeft overshoots the
-                                    // spawn column unless unitsToMoveLeft equals unitsToMoveRight.
-                                    if (unitsTraveledInCurrentDirection < unitsToMoveLeft)
+                                    // Ends the return leg when x is back at the spawn column.
+                                    if (unitsTraveledInCurrentDirection < zero)
                                     {
                                         beatCop.Translate(-beatCop.right * moveSpeed * cachedDeltaTime);
                                     }
@@ -769,6 +767,8 @@ public class beat_cop_controls : MonoBehaviour
     void OnBecameVisible()
     {
         isVisible = true;
+        isInvisible = false;
+        deactivationTimer = zero;
     }
 
     /// <summary>
@@ -784,15 +784,15 @@ public class beat_cop_controls : MonoBehaviour
 
 
     /// <summary>
-    /// Counts a kill only when health lands exactly on zero. A hit that takes health below zero
-    /// sets no death state, and later hits are ignored because health is no longer above zero.
+    /// Counts a kill once health reaches zero or below, and later hits are ignored because health
+    /// is no longer above zero.
     /// </summary>
     public void takeDamage(int damage)
     {
         if (health > 0)
         {
             health -= damage;
-            if (health == 0)
+            if (health <= 0)
             {
                 playerControls.rapidKillCount += 1;
                 enemyParticles.Play();

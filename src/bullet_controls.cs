@@ -97,6 +97,7 @@ public class bullet_controls : MonoBehaviour {
 			if (!impactMade) {
 				if (timeSinceFired > timeToLive) {
 					recycleProjectile ();
+					return;
 				}
 			}
 			
@@ -121,6 +122,7 @@ public class bullet_controls : MonoBehaviour {
 				if (timeSinceImpact > timeOfImpactAnimation) {
 					recycleProjectile ();
 					recycled = true;
+					return;
 				}
 			}
 
@@ -211,10 +213,12 @@ public class bullet_controls : MonoBehaviour {
 	/// <summary>
 	/// Decrements the pool's active count. Every path that deactivates a bullet must come through
 	/// here once, or the count drifts. The bullet is parked at the origin, inactive, with its
-	/// collider off.
+	/// collider off and its sprite shown again for its next shot.
 	/// </summary>
 	void recycleProjectile () {
 		playerProjPoolControls.numOfActiveBullets--;
+
+		bulletRenderer.enabled = true;
 
 		anim.SetBool ("hit", false);
 		anim.SetTrigger ("reset");

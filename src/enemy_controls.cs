@@ -68,7 +68,7 @@ public class enemy_controls : MonoBehaviour
             // Always true here because the outer block already checked it.
             if (!freezeMovement)
             {
-                enemy.Translate(enemy.up * movementSpeed * cachedDeltaTime);
+                enemy.Translate(enemy.up * movementSpeed * cachedDeltaTime, Space.World);
             }
 
             //rotate toward the player

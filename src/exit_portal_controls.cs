@@ -163,9 +163,10 @@ public class exit_portal_controls : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D entrant) {
 		if (entrant.CompareTag ("Player")) {
-			// This runs on every player entry. A second entry starts another coroutine that shares
-			// the index i, so pitch steps advance faster.
-			StartCoroutine (PlaySoundEffects ());
+			// Only the first entry of a cycle starts the sound effects; they share the index i.
+			if (!soundEffectsStarted) {
+				StartCoroutine (PlaySoundEffects ());
+			}
 
 			playerControls.enteredExitPortal = true;
 
@@ -199,6 +200,8 @@ public class exit_portal_controls : MonoBehaviour {
 	
 		portalEffectsComplete = false;
 
+		soundEffectsStarted = false;
+
 		isRecycling = false;
 	}
 
@@ -220,7 +223,7 @@ public class exit_portal_controls : MonoBehaviour {
 
 	/// <summary>
 	/// Steps through the pitch table every 0.1 s, about 3 s for 30 entries. Play and the index
-	/// reset happen only on the first call, and soundEffectsStarted is never cleared.
+	/// reset happen once a cycle; Recycle clears soundEffectsStarted.
 	/// </summary>
 	IEnumerator PlaySoundEffects () {
 		if (!soundEffectsStarted) {

@@ -434,24 +434,24 @@ public class falcon_controls : MonoBehaviour
 
     void OnBecameVisible () {
         isVisible = true;
+        isInvisible = false;
+        deactivationTimer = zero;
     }
 
     void OnBecameInvisible () {
         // Ignored while the enemy is above the player or already dead, so only leaving the lower
-        // part of the screen starts the recycle countdown. The flag stays set until Recycle, even
-        // if the enemy becomes visible again.
+        // part of the screen starts the recycle countdown. Coming back into view clears it.
         if (!enemyDied && !isAbovePlayer && !isInvisible) isInvisible = true;
     }
 
     /// <summary>
-    /// Health starts at 1, so a damage of 1 kills. Death effects only run when health lands exactly
-    /// on 0; larger damage leaves it negative and skips them. A dead enemy ignores further hits
-    /// because health is no longer above 0.
+    /// Health starts at 1, so a damage of 1 kills. Death effects run once health reaches 0 or
+    /// below. A dead enemy ignores further hits because health is no longer above 0.
     /// </summary>
     public void takeDamage(int damage) {
         if (health > 0) {
             health = health - damage;
-            if (health == 0) {
+            if (health <= 0) {
 				// A kill is counted toward the player's rapid-kill tally.
 				playerControls.rapidKillCount += 1;                
                 enemyParticles.Play();

@@ -126,8 +126,9 @@ public class neon_bar_fx_controls : MonoBehaviour
 			barPosition.x = barPosition.x + (barWidth / 2);
 			startingBarPosition = barPosition;
 			
+			// The pool is made on the first activation only and reused after that.
 			x = 0;
-			while(x < totalNumOfBars)
+			while(x < totalNumOfBars && verticalBars[x] == null)
 			{
 				// The int overload's upper bound is exclusive, hence the +1 to reach index 14.
 				randomIndex = Random.Range(minIndex, maxIndex + 1);

@@ -499,22 +499,24 @@ public class pinky_controls : MonoBehaviour
 
     void OnBecameVisible () {
         isVisible = true;
+        isInvisible = false;
+        deactivationTimer = zero;
     }
 
     void OnBecameInvisible () {
         // Only leaving the screen while not above the player and still alive starts the recycle
-        // countdown. The flag stays set until Recycle.
+        // countdown. Coming back into view clears it.
         if (!enemyDied && !isAbovePlayer && !isInvisible) isInvisible = true;
     }
 
     /// <summary>
-    /// One hit of damage 1 kills. Effects only fire when health lands exactly on 0, and later hits
+    /// One hit of damage 1 kills. Effects fire once health reaches 0 or below, and later hits
     /// are ignored once health is no longer above 0.
     /// </summary>
     public void takeDamage(int damage) {
         if (health > 0) {
             health = health - damage;
-            if (health == 0) {
+            if (health <= 0) {
 				playerControls.rapidKillCount += 1;                
                 enemyParticles.Play();
                 enemyCollider.enabled = false;

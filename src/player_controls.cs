@@ -425,14 +425,13 @@ public class player_controls : MonoBehaviour
 
 
 		//MAIN CONTROLS
-		defaultLeft=new Vector3(0f, 0f, rotationSpeed*cachedDeltaTime);
-		// These steps are built once from the 0.02 starting value of cachedDeltaTime, not from the
-		// real frame time, so each steering frame turns a fixed amount. For example, 125*0.02 =
-		// 2.5 degrees, and the slow rate is 35*0.02 = 0.7 degrees. A faster frame rate therefore
-		// turns the ship faster per second.
-		defaultRight=new Vector3(0f, 0f, -rotationSpeed*cachedDeltaTime);
-		slowLeft=new Vector3(0f, 0f, slowRotationSpeed*cachedDeltaTime);
-		slowRight=new Vector3(0f, 0f, -slowRotationSpeed*cachedDeltaTime);
+		defaultLeft=new Vector3(0f, 0f, rotationSpeed);
+		// These are turn rates in degrees per second; each steering frame turns by the rate times
+		// the frame time. For example, at 50 fps 125*0.02 = 2.5 degrees, and the slow rate is
+		// 35*0.02 = 0.7 degrees.
+		defaultRight=new Vector3(0f, 0f, -rotationSpeed);
+		slowLeft=new Vector3(0f, 0f, slowRotationSpeed);
+		slowRight=new Vector3(0f, 0f, -slowRotationSpeed);
 
 
 
@@ -1387,22 +1386,22 @@ public class player_controls : MonoBehaviour
 					{
 						if (localRotationZ<turnRadius)
 						{
-							transform.Rotate(defaultLeft);
+							transform.Rotate(defaultLeft*cachedDeltaTime);
 						}
 						else
 						{
-							transform.Rotate(slowLeft);
+							transform.Rotate(slowLeft*cachedDeltaTime);
 						}
 					}
 					if (rightKeyPressed && localRotationZ>(-turnRadius-radiusExtension))
 					{
 						if (localRotationZ>-turnRadius)
 						{
-							transform.Rotate(defaultRight);
+							transform.Rotate(defaultRight*cachedDeltaTime);
 						}
 						else
 						{
-							transform.Rotate(slowRight);
+							transform.Rotate(slowRight*cachedDeltaTime);
 						}
 					}
 				}
@@ -1699,6 +1698,8 @@ public class player_controls : MonoBehaviour
 		gameplayScoreText.text="0pts";
 		enableScoreDisplay=true;
 		disableScoreDisplay=false;
+		//points still ticking in are dropped with the old score
+		StopAllCoroutines();
 		score=0;
 		pointsToAdd=0;
 

@@ -194,6 +194,8 @@ public class player_projectiles_pool_controls : MonoBehaviour {
 					
 					fireBullet(player.rotation);
 					
+					k++;
+					
 					if(k >= numOfRandomIntervals){
 						k = 0;
 					}
@@ -343,10 +345,10 @@ public class player_projectiles_pool_controls : MonoBehaviour {
 		// 69 is the limit for a pair. With 68 active a pair fits and the count reaches 70; with 69
 		// active it is refused.
 		if(numOfActiveMissiles < (numOfMissiles - one)){
-		
-			numOfActiveMissiles += two;
 			
 			if(!isFiringMissiles){
+				
+				numOfActiveMissiles += two;
 				
 				// Each missile of the pair wraps the cursor on its own, so a pair can straddle
 				// slot 69 and slot 0.

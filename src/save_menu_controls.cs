@@ -202,8 +202,7 @@ public class save_menu_controls : MonoBehaviour {
         slotBText.color = slotBCurrentColor;
         slotCCurrentColor.r = tempFloat;
         slotCText.color = slotCCurrentColor;
-        // The tip text changes its R channel here although Start set its B channel.
-        tipCurrentColor.r = tempFloat;
+        tipCurrentColor.b = tempFloat;
         tipText.color = tipCurrentColor;
 
         // For the shadow object, we only need to do this for the G float

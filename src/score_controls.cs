@@ -154,7 +154,7 @@ public class score_controls : MonoBehaviour {
 		assassinStatuses[7] = "Lethal";
 		assassinStatuses[8] = "Expert";
 		
-		randomChance = Random.Range(1, 10);
+		randomChance = Random.Range(1, 11);
 
 		if(randomChance == 10){
 			assassinStatuses[9] = "Fok Julle Naaiers";
@@ -508,7 +508,7 @@ public class score_controls : MonoBehaviour {
 		
 		scoreSceneExited = false;
 		
-		randomChance = Random.Range(1, 10);
+		randomChance = Random.Range(1, 11);
 
 		if(randomChance == 10){
 			assassinStatuses[9] = "Fuck Hitler";

@@ -204,7 +204,7 @@ public class slider_controls : MonoBehaviour {
               movementActivated = true;
             }
           }
-          // The deactivation timer is never reset when the enemy comes back on screen; once
+          // The deactivation timer is reset when the enemy comes back on screen; while
           // isInvisible is set, the enemy recycles 5 seconds later unless the player is dead or
           // the enemy is above the player.
           if (isInvisible && !playerDied && !isAbovePlayer) {
@@ -507,6 +507,8 @@ public class slider_controls : MonoBehaviour {
 
   void OnBecameVisible() {
     isVisible = true;
+    isInvisible = false;
+    deactivationTimer = zero;
   }
 
   void OnBecameInvisible() {
@@ -517,15 +519,14 @@ public class slider_controls : MonoBehaviour {
   }
 
   /// <summary>
-  /// Health is only checked for exactly 0, so damage that takes health below zero skips the death
-  /// effects; with health 1, damage of 1 kills.
+  /// Death effects run once health reaches zero or below; with health 1, damage of 1 kills.
   /// </summary>
   public void takeDamage(int damage) {
     // First make sure this enemy is not already dead.
     if (health > 0) {
       // Decrease health.
       health -= damage;
-      if (health == 0) {
+      if (health <= 0) {
         // Increase rapid kill count.
         playerControls.rapidKillCount++;
 

@@ -89,7 +89,8 @@ public class stars_controls : MonoBehaviour
 		topRow = gridHeight - (verticalOffset + 1);
 		bottomRow = -verticalOffset;
 
-		nextRowToEnable = startBlockSize;
+		// Rows are stored from bottomRow up, so the first hidden row is stored row 8.
+		nextRowToEnable = startBlockSize - bottomRow;
 		nextRowToDisable = 0;
 
 		
@@ -145,9 +146,9 @@ public class stars_controls : MonoBehaviour
 		verticalUnitsTraveled = (playerCurrentYPos - playerStartYPos) / bgTileSize;
 		numOfVertUnitsTraveled = Mathf.RoundToInt(verticalUnitsTraveled);
 
-		// One row is moved per change in the rounded tile count, whether the player went up or
-		// down, and nothing is moved after the top is reached.
-		if (!playerReachedTop && (enablePlayerProgressOptimization) && (cachedNumOfVertUnitsTraveled != numOfVertUnitsTraveled)) 
+		// One row is moved up per rise in the rounded tile count, and nothing is moved after the top
+		// is reached.
+		if (!playerReachedTop && (enablePlayerProgressOptimization) && (cachedNumOfVertUnitsTraveled < numOfVertUnitsTraveled)) 
 		{
 			rowStart = nextRowToDisable * gridWidth;
 			rowEnd = rowStart + gridWidth;
@@ -157,7 +158,7 @@ public class stars_controls : MonoBehaviour
 				if (bgTileUpdatesEnabled)
 				{
 					// The disable pass has no bounds check; nextRowToDisable trails
-					// nextRowToEnable by startBlockSize, so it stays inside the array while the
+					// nextRowToEnable by eight rows, so it stays inside the array while the
 					// enable pass is still running.
 					bgTiles[k].SetActive(false);
 				}
@@ -186,6 +187,29 @@ public class stars_controls : MonoBehaviour
 
 			nextRowToEnable += 1;
 			nextRowToDisable += 1;
+		}
+
+		// Going back down (as on a restart) moves the band down a row for each tile height lost:
+		// its top row is switched off and the row below it on.
+		while (!playerReachedTop && enablePlayerProgressOptimization && nextRowToDisable > zero && cachedNumOfVertUnitsTraveled > numOfVertUnitsTraveled)
+		{
+			nextRowToEnable -= 1;
+			nextRowToDisable -= 1;
+
+			for (k = nextRowToEnable * gridWidth; k < (nextRowToEnable + 1) * gridWidth; k++)
+			{
+				if (bgTileUpdatesEnabled)
+				{
+					bgTiles[k].SetActive(false);
+				}
+			}
+
+			for (k = nextRowToDisable * gridWidth; k < (nextRowToDisable + 1) * gridWidth; k++)
+			{
+				bgTiles[k].SetActive(true);
+			}
+
+			cachedNumOfVertUnitsTraveled -= 1;
 		}
 
 		

@@ -31,8 +31,7 @@ public class area_light_controls : MonoBehaviour {
     // Values.
     min = 0.65f;
     max = 1f;
-    // The level is always read back from the red channel, so with changeR off it never moves from
-    // the red value and the pulse can stall.
+    // Update reads the level back from the first channel that changes.
     currentLevel = currentColor.r;
     changeRate = 0.15f;
     decrease = true;
@@ -42,7 +41,7 @@ public class area_light_controls : MonoBehaviour {
     // Get the change in time from this frame to the next.
     cachedDeltaTime = Time.deltaTime;
 
-    currentLevel = currentColor.r;
+    currentLevel = changeR ? currentColor.r : changeG ? currentColor.g : currentColor.b;
 
     // Check for the min and max levels, and increase or decrease the current
     // level IF the change has not yet been completed. Once complete, the light

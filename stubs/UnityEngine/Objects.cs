@@ -267,6 +267,11 @@ namespace UnityEngine
 			EngineHost.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines()
+		{
+			EngineHost.StopCoroutines(this);
+		}
+
 		/// <summary>A fresh script of the same class with its public (Inspector) fields copied.</summary>
 		internal override Component Copy()
 		{
