@@ -169,8 +169,8 @@ public static class Scenes
 		beatCop.moveRight=true;
 		beatCop.unitsToMoveRight=2f;
 		beatCop.unitsToMoveDown=2f;
-		//enemy_controls flies on by itself; untagged, so touching it kills the ship
-		Solid(Visible(Make("enemy_drone", -2.5f, -30f)), "Untagged").AddComponent<enemy_controls>();
+		//enemy_controls flies down by itself from high above; untagged, so touching it kills the ship
+		Solid(Visible(Make("enemy_drone", 2.5f, 100f)), "Untagged").AddComponent<enemy_controls>();
 		Make("enemy_projectiles_pool", 0f, 0f).AddComponent<enemy_projectiles_pool_controls>();
 		Make("die_enemy_sound_effect", 0f, 0f).AddComponent<AudioSource>();
 

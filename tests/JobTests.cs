@@ -194,10 +194,17 @@ public class JobTests
 		Game.Hold(4f);
 		Assert.False(tiles[0].activeSelf);
 		Assert.True(tiles[8 * 17].activeSelf);
+		Assert.Equal(8 * 17, tiles.Count(t => t.activeSelf));
 		float climbed = Game.Find("camera").transform.position.y - camStart;
 		Assert.InRange(Game.Find("background_1").transform.position.y, 0.8f * climbed - 0.3f, 0.8f * climbed);
 		Assert.InRange(Game.Find("midground_1").transform.position.y, 0.5f * climbed - 0.3f, 0.5f * climbed);
 		Assert.InRange(Game.Find("space_rocks").transform.position.y - 20f, 0.2f * climbed - 0.3f, 0.2f * climbed);
+
+		Game.Hold(0.6f, KeyCode.RightArrow);
+		Assert.True(Game.Until(() => Game.Player.playerDied, 3f));
+		Game.Hold(0.1f, KeyCode.R);
+		Assert.True(tiles[0].activeSelf);
+		Assert.Equal(8 * 17, tiles.Count(t => t.activeSelf));
 	}
 
 	[Fact]
@@ -229,6 +236,7 @@ public class JobTests
 		Assert.Equal(2, missiles.Count);
 		Assert.False(missiles.Single(m => m.position.x < 0f).GetComponent<SpriteRenderer>().flipX);
 		Assert.True(missiles.Single(m => m.position.x > 0f).GetComponent<SpriteRenderer>().flipX);
+		pool.fireNextMissiles(Game.Ship.rotation);
 		Game.Hold(0.02f);
 		Game.Hold(0.02f, KeyCode.LeftShift);
 		Assert.Equal(2, pool.numOfActiveMissiles);
@@ -255,6 +263,10 @@ public class JobTests
 		Assert.NotEqual((5750 + points) + "pts", Game.Text("gameplay_score_text"));
 		Game.Hold(0.6f);
 		Assert.Equal((5750 + points) + "pts", Game.Text("gameplay_score_text"));
+		Assert.All(Game.Find("player_projectiles_pool").transform.Cast<Transform>(), shot => Assert.True(shot.GetComponent<SpriteRenderer>().enabled));
+
+		Game.Get<pinky_controls>("enemy_pinky").takeDamage(2);
+		Assert.False(Game.Find("enemy_pinky").GetComponent<SpriteRenderer>().enabled);
 	}
 
 	[Fact]
@@ -282,7 +294,10 @@ public class JobTests
 		Game.Begin("1");
 		Transform pinky = Game.Find("enemy_pinky").transform;
 		Transform falcon = Game.Find("enemy_falcon").transform;
+		Transform drone = Game.Find("enemy_drone").transform;
+		Vector3 droneStart = drone.position;
 		Game.Hold(1f);
+		Assert.True(drone.position.y < droneStart.y - 10f);
 		Assert.Equal(new Vector3(-6f, 12f, 0f), pinky.position);
 		Assert.Equal(new Vector3(7f, 18f, 0f), falcon.position);
 		Game.Hold(3f);

@@ -144,4 +144,46 @@ public class RuleTests
 		Assert.True(pool.missilesTemporarilyDepleted);
 		Assert.DoesNotContain(pool.transform.Cast<Transform>(), t => t.gameObject.activeSelf && t.name == "bullet(Clone)");
 	}
+
+	[Fact]
+	public void EnemiesBackInViewBelowTheShipAreNotSentBackToTheirStart()
+	{
+		Game.Begin("1");
+		Game.Hold(1.6f);
+		Transform[] enemies = new[] {"enemy_slider", "enemy_pinky", "enemy_beat_cop", "enemy_falcon"}.Select(name => Game.Find(name).transform).ToArray();
+		Vector3[] starts = enemies.Select(enemy => enemy.position).ToArray();
+		float[] columns = {3f, -3f, -6f, 6f};
+		bool returned = false;
+		//seen below the ship, out of view, then in view again for longer than the five seconds
+		for (int phase = 0; phase < 3; phase++)
+		{
+			float below = phase == 1 ? 20f : 1f;
+			Game.Until(() =>
+			{
+				for (int i = 0; i < enemies.Length; i++)
+				{
+					returned |= phase == 2 && Vector3.Distance(enemies[i].position, starts[i]) < 0.01f;
+					enemies[i].position = new Vector3(columns[i], Game.Ship.position.y - below, 0f);
+				}
+				return false;
+			}, phase == 2 ? 6f : 0.6f);
+		}
+		Assert.False(returned);
+	}
+
+	[Fact]
+	public void AreaLightPulsesTheChannelItIsSetTo()
+	{
+		Game.Begin("start");
+		area_light_controls pulse = Game.Get<area_light_controls>("area_light");
+		pulse.changeR = false;
+		pulse.changeG = true;
+		Light light = Game.Get<Light>("area_light");
+		float red = light.color.r;
+		Game.Hold(1f);
+		float green = light.color.g;
+		Game.Hold(1f);
+		Assert.InRange(light.color.g, green + 0.1f, 1f);
+		Assert.Equal(red, light.color.r);
+	}
 }
