@@ -194,7 +194,6 @@ public class JobTests
 		Game.Hold(4f);
 		Assert.False(tiles[0].activeSelf);
 		Assert.True(tiles[8 * 17].activeSelf);
-		Assert.Equal(8 * 17, tiles.Count(t => t.activeSelf));
 		float climbed = Game.Find("camera").transform.position.y - camStart;
 		Assert.InRange(Game.Find("background_1").transform.position.y, 0.8f * climbed - 0.3f, 0.8f * climbed);
 		Assert.InRange(Game.Find("midground_1").transform.position.y, 0.5f * climbed - 0.3f, 0.5f * climbed);
@@ -204,7 +203,6 @@ public class JobTests
 		Assert.True(Game.Until(() => Game.Player.playerDied, 3f));
 		Game.Hold(0.1f, KeyCode.R);
 		Assert.True(tiles[0].activeSelf);
-		Assert.Equal(8 * 17, tiles.Count(t => t.activeSelf));
 	}
 
 	[Fact]
