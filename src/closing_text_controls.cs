@@ -10,15 +10,15 @@ public class closing_text_controls : MonoBehaviour{
 	// closing text scrolls up and then stops near the end of the game when the player completes the game.
 	private RectTransform closingTextTransform;
 	private Vector3 closingTextPosition;
-	private float movementRate = 23.5000f;
+	private float movementRate = 23.5f;
 	public bool scrollingComplete;
 	private float timeSinceScrollingComplete;
 	private bool zoomStarted;
-	private float timeToFadeOutText = 3.3000f;
+	private float timeToFadeOutText = 3.3f;
 	private bool fadeOutText;
 
 	private Text closingText;
-	private float fadeOutRate = 0.4000f;
+	private float fadeOutRate = 0.4f;
 	private Color closingTextColor;
 	private bool textFadedOut;
 
@@ -29,7 +29,7 @@ public class closing_text_controls : MonoBehaviour{
 	private float zero;
 
 
-	private float cachedDeltaTime = 0.0200f;
+	private float cachedDeltaTime = 0.02f;
 
 	// Use this for initialization
 	void Start () 

@@ -57,10 +57,10 @@ public class stars_controls : MonoBehaviour
 
 
 
-	private float cachedDeltaTime = 0.0200f;
+	private float cachedDeltaTime = 0.02f;
 
 	private int hundred = 100;
-	private float highDeltaTime = 0.0500f;
+	private float highDeltaTime = 0.05f;
 
 	// Use this for initialization
 	void Start()

@@ -83,13 +83,13 @@ public class start_menu_controls : MonoBehaviour{
 	// SOUNDER
 	private AudioSource soundEffect;
 
-	private float cachedDeltaTime = 0.0200f;
-	private float timeToChangeHue = 0.0500f;
-	private float one = 1.0000f;
+	private float cachedDeltaTime = 0.02f;
+	private float timeToChangeHue = 0.05f;
+	private float one = 1f;
 	private int fontSize = 24;
 	private int textFontIncreaseStep = 1;
-	private float stepInterval = 0.0200f;
-	private float timeToDisplayHelpText = 6.0000f;
+	private float stepInterval = 0.02f;
+	private float timeToDisplayHelpText = 6f;
 	private char comma = ',';
 
 	// SAVE SLOTS
