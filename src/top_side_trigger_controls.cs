@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class top_side_trigger_controls : MonoBehaviour 
 {
-    public top_side_trigger_controls()
-    {
-
-    }
-
     /// <summary>
     /// Anything other than the player sets the parent's flag. The flag is never cleared here.
     /// </summary>
