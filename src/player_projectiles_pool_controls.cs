@@ -280,7 +280,7 @@ public class player_projectiles_pool_controls : MonoBehaviour {
 	/// Bullets are reused round-robin. Slot i is taken whether or not that bullet is still in
 	/// flight, and the cursor wraps at 70.
 	/// </summary>
-	public void fireBullet(Quaternion _playerRotation){
+	public void fireBullet(Quaternion playerRotation){
 		
 		if(numOfActiveBullets < numOfBullets){
 			
@@ -301,7 +301,7 @@ public class player_projectiles_pool_controls : MonoBehaviour {
 				gunnerPos.z = 0.0f;
 				
 				bullets[i].position = gunnerPos;
-				bullets[i].rotation = _playerRotation;
+				bullets[i].rotation = playerRotation;
 				bullets[i].GetComponent<bullet_controls>().isFiring = true;
 				
 				i++;
@@ -315,7 +315,7 @@ public class player_projectiles_pool_controls : MonoBehaviour {
 				gunnerPos.z = 0.0f;
 				
 				bullets[i].position = gunnerPos;
-				bullets[i].rotation = _playerRotation;
+				bullets[i].rotation = playerRotation;
 				bullets[i].GetComponent<bullet_controls>().isFiring = true;
 				
 				i++;
