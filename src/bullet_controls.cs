@@ -177,7 +177,7 @@ public class bullet_controls : MonoBehaviour {
 			otherObj = otherColl.gameObject;
 
 			if (otherObj.CompareTag ("Enemy")) {
-				enemyName = otherObj.gameObject.name;
+				enemyName = otherObj.name;
 				bulletRenderer.enabled = false;
 				distanceBetweenPlayerAndEnemy = Vector3.Distance (GameObject.Find ("player_pivot_point").GetComponent<player_controls>().transform.position, otherObj.transform.position);
 				GameObject.Find ("player_pivot_point").GetComponent<player_controls>().InformOfKilledEnemy (distanceBetweenPlayerAndEnemy);
